@@ -290,6 +290,12 @@ public class CharacterManager : MonoBehaviour
         }
     }
 
+    public void DoUpdate()
+    {
+        player.DoUpdate();
+        AutoCreateEnemy();
+    }
+
     /// <summary>
     /// Auto spawn enemy delta time with timeToCreateNewEnemy
     /// </summary>

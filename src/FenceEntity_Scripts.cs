@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FenceEntity_Scripts : CharacterEntity
+{
+	public override void GetShootAtContact(float damage, Vector3 contactPoint)
+	{
+		CurrentHp -= damage;
+	}
+}

@@ -1,0 +1,5 @@
+public class PlayerUser
+{
+    public string id;
+    public string name;
+}

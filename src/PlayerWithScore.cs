@@ -1,0 +1,5 @@
+public class PlayerWithScore
+{
+    public PlayerUser user;
+    public int score;
+}

@@ -1,0 +1,4 @@
+public class ResourceManager
+{
+    public static string CurrentLevelName;
+}
