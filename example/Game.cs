@@ -7,8 +7,10 @@ public static class Game
     public static void Register()
     {
         Engine.RegisterScene("CutScene", CutScene.Build);
-        Engine.RegisterScene("TopScene", () => { Kept.Ensure(); Ui.Go("TopScene"); });
-        Engine.RegisterScene("GameScene", () => { Kept.Ensure(); Ui.Go("GameScene"); });
+        Engine.RegisterScene("TopScene", TopScene.Build);
+        Engine.RegisterScene("GameScene", GameScene.Build);
+        Prefabs.Register();
+        Allies.Register();
     }
 
     public static void Start(string scene)

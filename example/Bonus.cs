@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class Bonus
+{
+    public static void Build(MenuScreen menu)
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class Prefabs
+{
+    public static void Register()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class Weapons
+{
+    public static void Build(MenuScreen menu)
+    {
+    }
+}
