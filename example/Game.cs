@@ -57,6 +57,7 @@ public static class Game
                 break;
             case "touch":
                 Engine.Touch(new Vector2(float.Parse(words[1]), float.Parse(words[2])), TouchPhase.Ended);
+                Engine.Find("TouchTarget")?.GetComponent<UIButton>()?.OnClick();
                 Engine.Frame();
                 break;
             case "run":

@@ -11,6 +11,6 @@ public static class Kept
         var music = Ui.Go("BgMusic");
         music.AddComponent<BgMusic>();
         Ui.Add<PlaylistController>("Playlist0", music.transform);
-        Ui.Add<PlaylistController>("Playlist1", music.transform);
+        Ui.Add<PlaylistController>("Playlist1", music.transform).isPlaying = true;
     }
 }

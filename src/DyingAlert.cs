@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Pulsing alpha overlay for low health. isActive keeps StartTween and StopTween from acting twice
-/// in a row.
+/// Pulsing alpha overlay for low health. isActive keeps StartTween from restarting a running pulse
+/// (a second call only changes its speed) and StopTween from acting twice in a row.
 /// </summary>
 public class DyingAlert : MonoBehaviour
 {
@@ -62,6 +62,7 @@ public class DyingAlert : MonoBehaviour
             tween.PlayForward();
             isActive = true;
         }
+        SetDuration(duration);
     }
 
     public void PauseTween(bool yes)

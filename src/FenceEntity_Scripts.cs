@@ -2,6 +2,11 @@ using UnityEngine;
 
 public class FenceEntity_Scripts : CharacterEntity
 {
+	void OnEnable()
+	{
+		Init();
+	}
+
 	public override void GetShootAtContact(float damage, Vector3 contactPoint)
 	{
 		CurrentHp -= damage;

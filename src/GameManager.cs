@@ -15,6 +15,7 @@ public class GameManager : MonoBehaviour
     public static bool speedUp;
 
     public Camera gameCamera;
+    public GameObject replayButton;
     public GameMode mode = GameMode.NORMAL;
     public bool IsDebug;
     public int CountGamePlay;
@@ -48,9 +49,10 @@ public class GameManager : MonoBehaviour
         CheckPointManager.Instance.Init();
         MapManager.Instance.InitData();
         LevelStage = 1;
-        prepareScene = MenuScreen.instance.prepareScene.GetComponent<PrepareScene>();
+        prepareScene = UIManager.Instance.menuScreen.prepareScene.GetComponent<PrepareScene>();
         isBegun = false;
         isEnding = false;
+        replayButton.SetActive(false);
     }
 
     void Update()
@@ -108,7 +110,7 @@ public class GameManager : MonoBehaviour
         SaveManager.MyProfile.Money = oldMoney + SaveManager.MyProfile.SessionMoney;
 
         HUDManager.Instance.gameObject.SetActive(false);
-        MenuScreen menu = MenuScreen.instance;
+        MenuScreen menu = UIManager.Instance.menuScreen;
         menu.ShowTouchTarget(false);
         menu.gameObject.SetActive(true);
         menu.BackStart();
@@ -117,6 +119,7 @@ public class GameManager : MonoBehaviour
         menu.ShowBestRecord();
         menu.UpdateMoney(oldMoney, SaveManager.MyProfile.Money);
         menu.RefreshRanking();
+        replayButton.SetActive(true);
         gameObject.SetActive(false);
     }
 

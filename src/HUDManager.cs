@@ -122,6 +122,7 @@ public class HUDManager : MonoBehaviour
         weapon.IsReloading = false;
         Gun[slot].fillAmount = 1;
         mReloadList.Remove(slot);
+        CharacterManager.Instance.player.ReloadWarningEffect.SetActive(false);
         if (slot == mCurrentWeapon)
         {
             SetBulletCurrent(weapon.BulletMax);

@@ -125,7 +125,7 @@ public class KatanaPlayer : Hostage
             int index = 0;
             for (int i = 0; i < this.listEnemies.size - 1; i++)
             {
-                if (this.listEnemies[i].ForceFollowPlayer && Vector3.Distance(base.transform.position, this.listEnemies[i].transform.position) > Vector2.Distance(base.transform.position, this.listEnemies[i + 1].transform.position))
+                if (this.listEnemies[i].ForceFollowPlayer && Vector3.Distance(base.transform.position, this.listEnemies[index].transform.position) > Vector2.Distance(base.transform.position, this.listEnemies[i + 1].transform.position))
                 {
                     index = i + 1;
                 }

@@ -36,9 +36,9 @@ public class TowerEntity : FenceEntity_Scripts
     public override void GetShootAtContact(float damage, Vector3 contactPoint)
     {
         base.GetShootAtContact(damage, contactPoint);
-        // Relies on the base class to subtract damage; this block runs on every hit once HP is at
-        // or below zero, each time raising LevelStage and spawning another box.
-        if (CurrentHp <= 0)
+        // Relies on the base class to subtract damage; only the hit that brings HP to zero raises
+        // LevelStage and spawns a box, since it marks the machine enemy DIED.
+        if (CurrentHp <= 0 && mTowerEnemy.CurrentActionType != ActionType.DIED)
         {
             LblLevelTower.gameObject.SetActive(true);
             mTowerEnemy.CurrentActionType = ActionType.DIED;

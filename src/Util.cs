@@ -35,7 +35,7 @@ public class Util
         dir.y = 0;
         float distance = dir.magnitude;
         dir.y = distance;
-        float speed = distance * Mathf.Sqrt(9.81f / Mathf.Max(distance - height, 0.01f));
+        float speed = distance * Mathf.Sqrt(-Physics.gravity.y / Mathf.Max(distance - height, 0.01f));
         return dir.normalized * speed;
     }
 }

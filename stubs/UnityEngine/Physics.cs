@@ -1,4 +1,4 @@
-// Plain stand-in for Unity's physics (rigidbodies moved each fixed step, box contacts and landing, overlap and ray queries on collider boxes).
+// Plain stand-in for Unity's physics (rigidbodies moved each fixed step under Physics.gravity, box contacts, landing with ground friction, overlap and ray queries on collider boxes).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,7 +65,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		internal static HashSet<(int, int)> touching = new HashSet<(int, int)>();
-		static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		static IEnumerable<T> Live<T>() => Engine.all.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>());
 		static List<Collider> Colliders() => Live<Collider>().Where(c => c.enabled).ToList();
@@ -114,8 +114,8 @@ namespace UnityEngine
 					bool hit = true;
 					for (int k = 0; k < 3; k++) hit &= Math.Abs(At(ba.c, k) - At(bb.c, k)) <= At(ba.h, k) + At(bb.h, k) + 1e-3f;
 					if (!hit) continue;
-					if (bodies[j] == null) Land(bodies[i], ba, bb);
-					else if (bodies[i] == null) Land(bodies[j], bb, ba);
+					if (bodies[j] == null) Land(bodies[i], ba, bb, dt);
+					else if (bodies[i] == null) Land(bodies[j], bb, ba, dt);
 					var key = (a.id, b.id);
 					now.Add(key);
 					if (!touching.Contains(key)) Contact(a.gameObject, a, b.gameObject, b);
@@ -123,12 +123,14 @@ namespace UnityEngine
 			touching = now;
 		}
 
-		static void Land(Rigidbody r, (Vector3 c, Vector3 h) body, (Vector3 c, Vector3 h) ground)
+		static void Land(Rigidbody r, (Vector3 c, Vector3 h) body, (Vector3 c, Vector3 h) ground, float dt)
 		{
 			float lift = ground.c.y + ground.h.y - (body.c.y - body.h.y);
 			if (r.velocity.y >= 0 || lift <= 0) return;
 			r.transform.position += new Vector3(0, lift, 0);
 			r.velocity.y = 0;
+			float friction = 0.6f * gravity.magnitude * dt;
+			r.velocity.x = Math.Abs(r.velocity.x) <= friction ? 0 : r.velocity.x - Math.Sign(r.velocity.x) * friction;
 		}
 
 		internal static void Contact(GameObject a, Collider ca, GameObject b, Collider cb)

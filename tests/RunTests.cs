@@ -1,0 +1,315 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class RunTests : GameTest
+{
+    static PlayerEntity_Scripts Player => CharacterManager.Instance.player;
+    static BetterList<BaseEnemy> Enemies => CharacterManager.Instance.ListEnemies;
+
+    static void StartRun()
+    {
+        Game.Start("GameScene");
+        Game.Run("tap BtnStart");
+        Game.Run("tap BtnPlay");
+        Engine.Run(3);
+    }
+
+    static void Touch(Vector3 world)
+    {
+        var p = GameManager.Instance.gameCamera.WorldToScreenPoint(world);
+        Game.Run("touch " + p.x + " " + p.y);
+        Engine.Run(0.5f);
+    }
+
+    [Fact]
+    public void PlayerRunsInFollowsTheJoystickFiresReloadsAndSwitchesWeapons()
+    {
+        SaveManager.MyProfile.ListActiveWeapon = new[] { 0, 1, -1 };
+        StartRun();
+        var p = Player;
+        var camera = GameManager.Instance.gameCamera;
+        Assert.Equal(ActionType.IDLE, p.CurrentActionType);
+        Assert.InRange(p.transform.localPosition.x, -20, -10);
+
+        Game.Run("joy 1 0");
+        Engine.Run(2.5f);
+        Assert.Equal(ActionType.RUN_FORWARD, p.CurrentActionType);
+        Assert.True(p.transform.position.x > 0);
+        Assert.Equal(p.transform.position.x, camera.transform.position.x);
+
+        Game.Run("joy -1 0");
+        Engine.Run(0.5f);
+        Assert.Equal(ActionType.RUN_BACK, p.CurrentActionType);
+        Engine.Run(5);
+        Assert.Equal(ActionType.IDLE, p.CurrentActionType);
+        Assert.Equal(0, p.MyRigidbody.velocity.x);
+        Assert.InRange(camera.WorldToScreenPoint(p.transform.position).x, -20, 15);
+
+        Game.Run("joy 0 1");
+        Engine.Run(0.2f);
+        Assert.Equal(ActionType.JUMP_START, p.CurrentActionType);
+        Assert.True(p.transform.position.y > -14);
+        for (int i = 0; i < 150 && p.CurrentActionType != ActionType.JUMP_END; i++) Engine.Frame();
+        Assert.Equal(ActionType.JUMP_END, p.CurrentActionType);
+        Assert.True(CharacterManager.Instance.transform.Find("JumpDust").gameObject.activeSelf);
+        Assert.Equal(-16, p.transform.position.y, 1);
+        Game.Run("joy 0 -1");
+        Engine.Run(0.5f);
+        Assert.Equal(ActionType.AVOID_DOWN, p.CurrentActionType);
+
+        Game.Run("joy 1 0");
+        Game.Run("tap BtnRush");
+        Assert.Equal(2 * p.OrgSpeed, p.Speed);
+        Engine.Run(0.5f);
+        Assert.Equal(p.OrgSpeed, p.Speed);
+
+        Game.Run("joy 0 0");
+        var pistol = p.CurrentWeapon;
+        var target = p.transform.position + new Vector3(30, 5, 0);
+        for (int i = 0; i < 12; i++) Touch(target);
+        Assert.Equal(0, pistol.BulletCurrent);
+        Assert.Equal("0", HUDManager.Instance.lblBullet.text);
+        Assert.Equal(target.x, p.mTarget.transform.position.x, 1);
+        Touch(target);
+        Assert.True(p.ReloadWarningEffect.activeSelf);
+
+        Game.Run("tap BtnReload");
+        Engine.Run(1);
+        Assert.True(pistol.IsReloading);
+        Assert.InRange(HUDManager.Instance.Gun[0].fillAmount, 0.01f, 0.99f);
+        Engine.Run(1.5f);
+        Assert.Equal(12, pistol.BulletCurrent);
+        Assert.Equal("12", HUDManager.Instance.lblBullet.text);
+        Assert.False(p.ReloadWarningEffect.activeSelf);
+
+        Game.Run("tap Slot1");
+        Assert.Equal(WeaponType.MACHINEGUN.ToString(), HUDManager.Instance.WeaponIcon[1].spriteName);
+        Assert.Equal(40, p.CurrentWeapon.BulletMax);
+        Assert.Equal("40", HUDManager.Instance.lblBullet.text);
+        Assert.False(pistol.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EnemiesSpawnCloseInShootDieAndPay()
+    {
+        StartRun();
+        Engine.Run(4);
+        var enemy = Enemies[0];
+        Assert.Equal(EnemyType.PISTOL_ENEMY, enemy.CurrentEnemyType);
+        float spawnX = enemy.transform.position.x;
+        Engine.Run(18);
+        Assert.True(enemy.transform.position.x < spawnX - 10);
+        Assert.True(Player.CurrentHp < 100);
+
+        for (int i = 0; i < 20 && enemy.CurrentActionType != ActionType.DIED; i++)
+        {
+            if (Player.CurrentWeapon.BulletCurrent == 0) Game.Run("tap BtnReload");
+            Touch(enemy.transform.position);
+        }
+        Assert.Equal(ActionType.DIED, enemy.CurrentActionType);
+        Assert.True(SaveManager.MyProfile.CountKilledEnemy > 0);
+        Assert.Equal(5 * SaveManager.MyProfile.CountKilledEnemy, SaveManager.MyProfile.SessionMoney);
+        Engine.Run(2);
+        Assert.False(Enemies.Contains(enemy));
+        Assert.False(enemy.gameObject.activeSelf);
+        Assert.True(enemy != null);
+    }
+
+    [Fact]
+    public void ChosenItemsAreUsedOnceAndTakeEffect()
+    {
+        var chosen = new[] { ButtonItem.ItemType.X2, ButtonItem.ItemType.INFINITY, ButtonItem.ItemType.SPEED_UP, ButtonItem.ItemType.CONTINUE };
+        foreach (var type in chosen) PlayerPrefs.SetInt("ItemCurent_" + type, 1);
+        Game.Start("GameScene");
+        Game.Run("tap BtnStart");
+        foreach (var type in chosen) Game.Run("tap Select" + type);
+        var owned = System.Array.ConvertAll(chosen, type => PlayerPrefs.GetInt("ItemCurent_" + type));
+        Game.Run("tap BtnPlay");
+        for (int i = 0; i < chosen.Length; i++) Assert.Equal(owned[i] - 1, PlayerPrefs.GetInt("ItemCurent_" + chosen[i]));
+        var p = Player;
+        Assert.Equal(1050 * 1.5f, p.Speed);
+        Assert.True(p.unlimitEff.activeSelf);
+
+        Engine.Run(4);
+        for (int i = 0; i < 14; i++) Touch(p.transform.position + new Vector3(30, 30, 0));
+        Assert.Equal(12, p.CurrentWeapon.BulletCurrent);
+        var enemy = Enemies[0];
+        enemy.GetShootAtContact(1000, enemy.transform.position);
+        Assert.Equal(2 * enemy.Money, SaveManager.MyProfile.SessionMoney);
+
+        GameManager.Instance.IsDebug = true;
+        Engine.Run(50);
+        Assert.False(p.UnlimitedBullet);
+        Assert.False(p.unlimitEff.activeSelf);
+
+        GameManager.Instance.IsDebug = false;
+        p.GetShootAtContact(1000, p.transform.position);
+        Engine.Frame();
+        Assert.Equal(ActionType.IDLE, p.CurrentActionType);
+        Assert.Equal(100, p.CurrentHp);
+        p.GetShootAtContact(1000, p.transform.position);
+        Engine.Run(5);
+        Assert.Equal(ActionType.DIED, p.CurrentActionType);
+        Assert.False(GameManager.Instance.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void RunEndsToTheMenuAndReplayReloadsStraightIntoPlay()
+    {
+        SaveManager.MyProfile.Score = 50;
+        SaveManager.MyProfile.Money = 100;
+        StartRun();
+        Player.transform.position = new Vector3(700, -16, 0);
+        SaveManager.MyProfile.SessionMoney = 25;
+        Player.GetShootAtContact(1000, Player.transform.position);
+        Assert.Equal(70, SaveManager.MyProfile.Score);
+        Engine.Run(5);
+        var menu = UIManager.Instance.menuScreen;
+        Assert.True(menu.gameObject.activeSelf);
+        Assert.False(HUDManager.Instance.gameObject.activeSelf);
+        Assert.Equal("70m", menu.LbDistance.text);
+        Assert.Equal("125", menu.LbMoney.text);
+        Assert.Equal(125, SaveManager.MyProfile.Money);
+
+        Game.Run("tap BtnReplay");
+        Engine.Run(1);
+        Assert.NotSame(menu, UIManager.Instance.menuScreen);
+        Assert.False(UIManager.Instance.menuScreen.gameObject.activeSelf);
+        Assert.True(GameManager.Instance.IsPlay);
+        Assert.Equal(ActionType.RUN_FORWARD, Player.CurrentActionType);
+        Assert.False(AudioManager.Instance.IsStartGame);
+
+        SaveManager.MyProfile.Score = 10;
+        Assert.Equal(70, SaveManager.MyProfile.Score);
+    }
+
+    [Fact]
+    public void DamageIsScaledByTheMode()
+    {
+        StartRun();
+        var p = Player;
+        var modes = new[] { GameManager.GameMode.EASY, GameManager.GameMode.NORMAL, GameManager.GameMode.HARD, GameManager.GameMode.HELL };
+        var taken = new[] { 5f, 10, 20, 40 };
+        for (int i = 0; i < modes.Length; i++)
+        {
+            GameManager.Instance.mode = modes[i];
+            p.CurrentHp = 100;
+            p.GetShootAtContact(10, p.transform.position);
+            Assert.Equal(100 - taken[i], p.CurrentHp);
+        }
+        p.GetHit(10);
+        Assert.Equal(50, p.CurrentHp);
+    }
+
+    [Fact]
+    public void TheShieldTakesTheDamageUntilItsPowerIsSpent()
+    {
+        StartRun();
+        var p = Player;
+        var shield = p.mShieldElectric;
+        GameManager.Instance.mode = GameManager.GameMode.HARD;
+        p.ActiveShieldElectric();
+        p.GetShootAtContact(10, p.transform.position);
+        Assert.Equal(100, p.CurrentHp);
+        Assert.Equal(80, shield.getElectricPower());
+        Assert.NotNull(shield.transform.Find("Energy"));
+
+        p.GetShootAtContact(50, p.transform.position);
+        Assert.Equal(100, p.CurrentHp);
+        Assert.False(shield.isProtected);
+        Assert.False(shield.gameObject.activeSelf);
+        p.GetShootAtContact(10, p.transform.position);
+        Assert.Equal(80, p.CurrentHp);
+    }
+
+    [Fact]
+    public void DyingAlertStartsAt30QuickensAt15AndStopsWhenHealed()
+    {
+        StartRun();
+        var p = Player;
+        var alert = DyingAlert.Instance.tweenObject;
+        var tween = alert.GetComponent<TweenAlpha>();
+        p.GetShootAtContact(65, p.transform.position);
+        Assert.False(alert.activeSelf);
+        p.GetShootAtContact(5, p.transform.position);
+        Assert.True(alert.activeSelf);
+        Assert.Equal(0.8f, tween.duration);
+        p.GetShootAtContact(15, p.transform.position);
+        Assert.Equal(0.3f, tween.duration);
+        p.RecoveryHp(10);
+        Assert.Equal(25, p.CurrentHp);
+        Assert.Equal(0.8f, tween.duration);
+        p.RecoveryHp(50);
+        Assert.False(alert.activeSelf);
+    }
+
+    static List<float> SpawnGaps(int stage)
+    {
+        GameManager.Instance.LevelStage = stage;
+        var gaps = new List<float>();
+        float last = -1;
+        while (gaps.Count < 8)
+        {
+            Engine.Frame();
+            if (Enemies.size == 0) continue;
+            if (last >= 0) gaps.Add(Time.time - last);
+            last = Time.time;
+            CharacterManager.Instance.DeleteEnemy(Enemies[0]);
+        }
+        gaps.RemoveAt(0);
+        return gaps;
+    }
+
+    [Fact]
+    public void SpawnGapShiftsWithTheStageDelay()
+    {
+        StartRun();
+        GameManager.Instance.IsDebug = true;
+        Assert.All(SpawnGaps(1), gap => Assert.InRange(gap, 1.5f, 3.02f));
+        Assert.All(SpawnGaps(2), gap => Assert.InRange(gap, 0.5f, 2.02f));
+        Assert.All(SpawnGaps(5), gap => Assert.InRange(gap, 0.2f, 1.72f));
+    }
+
+    [Fact]
+    public void NoEnemySpawnsWhileMoreThanTenAreAlive()
+    {
+        StartRun();
+        GameManager.Instance.IsDebug = true;
+        GameManager.Instance.LevelStage = 10;
+        Engine.Run(20);
+        Assert.Equal(11, Enemies.size);
+        CharacterManager.Instance.DeleteEnemy(Enemies[0]);
+        Engine.Run(6);
+        Assert.Equal(11, Enemies.size);
+    }
+
+    [Fact]
+    public void PooledEnemyTypesAreRecycledTheOthersDestroyed()
+    {
+        var pooled = new[] { EnemyType.PISTOL_ENEMY, EnemyType.MACHINE_GUN_ENEMY, EnemyType.SHOT_GUN_ENEMY, EnemyType.SNIPER_ENEMY, EnemyType.BOW_ENEMY, EnemyType.SHIELD_ENEMY, EnemyType.MOTOBIKE_ENEMY };
+        StartRun();
+        GameManager.Instance.IsDebug = true;
+        GameManager.Instance.LevelStage = 10;
+        Player.transform.position = new Vector3(7000, -16, 0);
+        var killed = new List<(BaseEnemy enemy, EnemyType type)>();
+        while (new HashSet<EnemyType>(killed.ConvertAll(k => k.type)).Count < 13)
+        {
+            Engine.Frame();
+            foreach (BaseEnemy e in Enemies)
+                if (e.CurrentActionType != ActionType.DIED)
+                {
+                    killed.Add((e, e.CurrentEnemyType));
+                    e.GetShootAtContact(1000, e.transform.position);
+                }
+        }
+        GameManager.Instance.IsPlay = false;
+        Engine.Run(2);
+        foreach (var (enemy, type) in killed)
+        {
+            Assert.False(Enemies.Contains(enemy));
+            if (System.Array.IndexOf(pooled, type) >= 0) Assert.False(enemy == null || enemy.gameObject.activeSelf);
+            else Assert.True(enemy == null);
+        }
+    }
+}
