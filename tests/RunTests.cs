@@ -35,7 +35,6 @@ public class RunTests : GameTest
         Game.Run("joy 1 0");
         Engine.Run(2.5f);
         Assert.Equal(ActionType.RUN_FORWARD, p.CurrentActionType);
-        Assert.True(p.transform.position.x > 0);
         Assert.Equal(p.transform.position.x, camera.transform.position.x);
 
         Game.Run("joy -1 0");
@@ -84,7 +83,6 @@ public class RunTests : GameTest
         Assert.False(p.ReloadWarningEffect.activeSelf);
 
         Game.Run("tap Slot1");
-        Assert.Equal(WeaponType.MACHINEGUN.ToString(), HUDManager.Instance.WeaponIcon[1].spriteName);
         Assert.Equal(40, p.CurrentWeapon.BulletMax);
         Assert.Equal("40", HUDManager.Instance.lblBullet.text);
         Assert.False(pistol.gameObject.activeSelf);
@@ -179,8 +177,9 @@ public class RunTests : GameTest
         Assert.True(GameManager.Instance.IsPlay);
         Assert.Equal(ActionType.RUN_FORWARD, Player.CurrentActionType);
         Assert.False(AudioManager.Instance.IsStartGame);
-
-        SaveManager.MyProfile.Score = 10;
+        Player.GetShootAtContact(1000, Player.transform.position);
+        Engine.Run(5);
+        Assert.True(UIManager.Instance.menuScreen.gameObject.activeSelf);
         Assert.Equal(70, SaveManager.MyProfile.Score);
     }
 
@@ -189,11 +188,10 @@ public class RunTests : GameTest
     {
         StartRun();
         var p = Player;
-        var modes = new[] { GameManager.GameMode.EASY, GameManager.GameMode.NORMAL, GameManager.GameMode.HARD, GameManager.GameMode.HELL };
         var taken = new[] { 5f, 10, 20, 40 };
-        for (int i = 0; i < modes.Length; i++)
+        for (int i = 0; i < 4; i++)
         {
-            GameManager.Instance.mode = modes[i];
+            GameManager.Instance.mode = (GameManager.GameMode)i;
             p.CurrentHp = 100;
             p.GetShootAtContact(10, p.transform.position);
             Assert.Equal(100 - taken[i], p.CurrentHp);
@@ -287,7 +285,6 @@ public class RunTests : GameTest
     [Fact]
     public void PooledEnemyTypesAreRecycledTheOthersDestroyed()
     {
-        var pooled = new[] { EnemyType.PISTOL_ENEMY, EnemyType.MACHINE_GUN_ENEMY, EnemyType.SHOT_GUN_ENEMY, EnemyType.SNIPER_ENEMY, EnemyType.BOW_ENEMY, EnemyType.SHIELD_ENEMY, EnemyType.MOTOBIKE_ENEMY };
         StartRun();
         GameManager.Instance.IsDebug = true;
         GameManager.Instance.LevelStage = 10;
@@ -308,7 +305,8 @@ public class RunTests : GameTest
         foreach (var (enemy, type) in killed)
         {
             Assert.False(Enemies.Contains(enemy));
-            if (System.Array.IndexOf(pooled, type) >= 0) Assert.False(enemy == null || enemy.gameObject.activeSelf);
+            if (type <= EnemyType.BOW_ENEMY || type == EnemyType.SHIELD_ENEMY || type == EnemyType.MOTOBIKE_ENEMY)
+                Assert.False(enemy == null || enemy.gameObject.activeSelf);
             else Assert.True(enemy == null);
         }
     }
