@@ -30,13 +30,10 @@ public static class Allies
         });
         Engine.Prefab("ScoreMap", go =>
         {
-            go.transform.localPosition = new Vector3(40, -16, 10);
             var marker = go.AddComponent<ScoreMap>();
             marker.body = Ui.Go("body", go.transform, false);
-            marker.body.transform.localPosition = new Vector3(10, 0, 0);
             marker.hostage = Ui.Add<Hostage>("hostage", marker.body.transform);
             marker.info = Ui.Go("info", go.transform);
-            marker.info.transform.localPosition = new Vector3(0, 8, 0);
             marker.lbName = Ui.Label("lbName", marker.info.transform, false);
             marker.lbScore = Ui.Label("lbScore", marker.info.transform);
             marker.avatarTexture = Ui.Add<UITexture>("Avatar", marker.info.transform);
@@ -44,6 +41,9 @@ public static class Allies
             fade.to = 0;
             fade.enabled = false;
             marker.newScore = Ui.Go("newScore", go.transform, false);
+            marker.body.transform.localPosition = new Vector3(10, 0, 0);
+            marker.info.transform.localPosition = new Vector3(0, 8, 0);
+            go.transform.localPosition = new Vector3(40, -16, 10);
         });
     }
 
@@ -51,7 +51,6 @@ public static class Allies
     {
         var level = GameManager.Instance.transform;
         var prison = Ui.Add<Prison>("Prison", level);
-        prison.transform.position = new Vector3(10, -16, 0);
         var door = prison.gameObject.AddComponent<BoxCollider>();
         door.center = new Vector3(-2, 0, 0);
         door.size = new Vector3(1, 8, 2);
@@ -61,24 +60,25 @@ public static class Allies
         prison.alphaEffect.enabled = false;
         prison.hostage = Ally<Hostage>(Ui.Go("Hostage", prison.transform), false);
         prison.hostage.transform.localPosition = new Vector3(1, 0, 0);
+        prison.transform.position = new Vector3(10, -16, 0);
 
         var oil = Body<OilEntity>(Ui.Go("Oil", level), true, new Vector3(4, 6, 2));
         oil.tag = "Enemy";
-        oil.transform.position = new Vector3(60, -17, 0);
         oil.gameObject.AddComponent<tk2dSprite>();
         oil.centerOfMass = Ui.Go("centerOfMass", oil.transform).transform;
         oil.posTrigger = Ui.Go("posTrigger", oil.transform).transform;
         oil.radius = 10;
         oil.ShootToSteelEffect = Engine.Prefab(null, go => go.AddComponent<ParticleSystem>());
         HpBar(oil.transform);
+        oil.transform.position = new Vector3(60, -17, 0);
 
         var tower = Body<TowerEntity>(Ui.Go("Tower", level), true, new Vector3(6, 16, 2));
         tower.tag = "Enemy";
-        tower.transform.position = new Vector3(160, -12, 0);
         Ui.Add<EasyFontTextMesh>("LblLevel", tower.transform, false);
         var machine = Ui.Add<TowerEnemy>("MachineEnemy", tower.transform, false);
-        machine.transform.localPosition = new Vector3(0, 8, 0);
         Ui.Go("Weapon", machine.transform);
+        machine.transform.localPosition = new Vector3(0, 8, 0);
+        tower.transform.position = new Vector3(160, -12, 0);
     }
 
     static T Body<T>(GameObject go, bool gravity, Vector3 size) where T : Component
