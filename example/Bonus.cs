@@ -16,7 +16,6 @@ public static class Bonus
         };
         daily.completeBonus = Gift(D(Diamond, 20), D(Item, 2, ButtonItem.ItemType.DRONE));
 
-        Object.Destroy(menu.updateBonus);
         var update = Ui.Add<PanelUpdateBonus>("PanelUpdateBonus", t, false);
         var u = update.transform;
         update.lbTitle = Ui.Label("lbTitle", u);
@@ -26,7 +25,6 @@ public static class Bonus
         update.lbConfirm = Ui.Label("lbConfirm", Ui.Button("BtnConfirmUpdate", u, update.ClickConfirm).transform);
         menu.updateBonus = update.gameObject;
 
-        Object.Destroy(menu.loginBonus);
         var login = Ui.Add<PanelLoginBonus>("PanelLoginBonus", t, false);
         var l = login.transform;
         login.lbTitle = Ui.Label("lbTitle", l);

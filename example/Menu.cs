@@ -57,8 +57,6 @@ public static class Menu
         menu.resetDialog = Ui.Add<ResetDialog>("ResetDialog", t, false);
         Ui.Button("BtnResetOK", menu.resetDialog.transform, menu.resetDialog.OnOK);
         Ui.Button("BtnResetCancel", menu.resetDialog.transform, menu.resetDialog.OnCancel);
-        menu.updateBonus = Ui.Go("UpdateBonus", t, false);
-        menu.loginBonus = Ui.Go("LoginBonus", t, false);
         menu.touchTarget = root.Find("TouchTarget").gameObject;
         return menu;
     }
