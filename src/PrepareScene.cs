@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class PrepareScene : MonoBehaviour
@@ -6,6 +7,7 @@ public class PrepareScene : MonoBehaviour
     public bool useDrone;
     public bool useHelp;
     public bool useContinue;
+    private static List<ButtonItem.ItemType> chosenItems = new List<ButtonItem.ItemType>();
 
     void OnEnable()
     {
@@ -17,13 +19,25 @@ public class PrepareScene : MonoBehaviour
 
     public void StartGame()
     {
+        if (GameManager.Instance.CountGamePlay > 0)
+        {
+            foreach (ButtonItemSelect item in items)
+            {
+                if (item.IsSelect)
+                {
+                    chosenItems.Add(item.type);
+                }
+            }
+            HUDManager.Instance.Replay();
+            return;
+        }
         useDrone = false;
         useHelp = false;
         useContinue = false;
         GameManager.speedUp = false;
         foreach (ButtonItemSelect item in items)
         {
-            if (!item.IsSelect)
+            if (!item.IsSelect && !chosenItems.Contains(item.type))
             {
                 continue;
             }
@@ -50,5 +64,6 @@ public class PrepareScene : MonoBehaviour
                     break;
             }
         }
+        chosenItems.Clear();
     }
 }

@@ -184,6 +184,33 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void ASecondRunFromTheMenuStartsCleanWithItsOwnItems()
+    {
+        StartRun();
+        Player.GetShootAtContact(1000, Player.transform.position);
+        Engine.Run(5);
+        Game.Run("tap BtnStart");
+        Game.Run("tap SelectX2");
+        int x2 = PlayerPrefs.GetInt("ItemCurent_X2");
+        Game.Run("tap BtnPlay");
+        Engine.Run(4);
+        var p = Player;
+        Assert.Equal(ActionType.IDLE, p.CurrentActionType);
+        Assert.True(p.X2Coin);
+        Assert.Equal(x2 - 1, PlayerPrefs.GetInt("ItemCurent_X2"));
+        Touch(p.transform.position + new Vector3(30, 5, 0));
+        Assert.Equal(11, p.CurrentWeapon.BulletCurrent);
+
+        p.GetShootAtContact(1000, p.transform.position);
+        Engine.Run(5);
+        Game.Run("tap BtnStart");
+        Game.Run("tap BtnPlay");
+        Engine.Run(1);
+        Assert.False(Player.X2Coin);
+        Assert.Equal(x2 - 1, PlayerPrefs.GetInt("ItemCurent_X2"));
+    }
+
+    [Fact]
     public void DamageIsScaledByTheMode()
     {
         StartRun();
