@@ -4,7 +4,9 @@ public static class Weapons
 {
     public static void Build(MenuScreen menu)
     {
-        var t = menu.transform.parent.GetComponent<UIManager>().hudManager.selectWeapon.transform;
+        var ui = menu.transform.parent.GetComponent<UIManager>();
+        var t = ui.hudManager.selectWeapon.transform;
+        var select = ui.selectWeaponManager = t.gameObject.AddComponent<SelectWeaponManager>();
         var back = Ui.Button("BtnBackWeapon", t, menu.HideWeaponSelect);
         back.onClick.Add(new EventDelegate(() => menu.gameObject.SetActive(true)));
 
@@ -12,36 +14,31 @@ public static class Weapons
         info.mActionName = Ui.Label("LblActionName", info.transform);
         Ui.Button("BtnCloseInfo", info.transform, info.HideWindow);
 
-        var upgrade = Dialog("WeaponUpgrade", t, info.gameObject);
+        var upgrade = select.upgradeDialog = Dialog("WeaponUpgrade", t, info.gameObject);
         var u = upgrade.transform;
         upgrade.lbUpgradeTitle = Ui.Label("lbUpgradeTitle", u);
         Level(Ui.Go("WeaponUp", u));
         upgrade.lbAccept = Ui.Label("lbAccept", Ui.Button("UpgradeNow", u, upgrade.UpgradeNow).transform);
         upgrade.lbBack = Ui.Label("lbBack", Ui.Button("BtnCloseUpgrade", u, upgrade.HideWindow).transform);
 
-        var unlock = Dialog("WeaponUnlock", t, info.gameObject);
+        var unlock = select.unlockDialog = Dialog("WeaponUnlock", t, info.gameObject);
         var l = unlock.transform;
         unlock.lbPurchaseTitle = Ui.Label("lbPurchaseTitle", l);
         unlock.lbDoYou = Ui.Label("lbDoYou", l);
         unlock.lbOK = Ui.Label("lbOK", Ui.Button("UnlockNow", l, unlock.UnlockNow).transform);
         unlock.lbCancel = Ui.Label("lbCancel", Ui.Button("BtnCloseUnlock", l, unlock.HideWindow).transform);
 
-        var rows = new WeaponInfo[(int)WeaponType.SUPPORTBOMBING + 1];
-        for (int i = 0; i < rows.Length; i++)
+        select.listWeapon = new WeaponInfo[(int)WeaponType.SUPPORTBOMBING + 1];
+        for (int i = 0; i < select.listWeapon.Length; i++)
         {
             WeaponInfo row = null;
-            row = rows[i] = Level(Ui.Button("Weapon" + (WeaponType)i, t, () =>
-            {
-                var dialog = SaveManager.MyProfile.ListUnlockWeapon[(int)row.WeaponType] == 1 ? upgrade : unlock;
-                dialog.gameObject.SetActive(true);
-                dialog.InitData(row);
-            }).gameObject);
+            row = select.listWeapon[i] = Level(Ui.Button("Weapon" + (WeaponType)i, t, () => select.SelectWeapon(row)).gameObject);
         }
-        menu.transform.FindChildByName("BtnCustomize").GetComponent<UIButton>().onClick.Add(new EventDelegate(() =>
+        for (int i = 0; i < 3; i++)
         {
-            for (int i = 0; i < rows.Length; i++)
-                rows[i].InitData((WeaponType)i, SaveManager.MyProfile.GetLevel((WeaponType)i), i);
-        }));
+            int slot = i;
+            Ui.Button("BtnSlot" + i, t, () => select.SetSlot(slot));
+        }
     }
 
     static WeaponUpgradeManager Dialog(string name, Transform parent, GameObject info)

@@ -99,4 +99,27 @@ public class WeaponUpgradeTests : GameTest
         Assert.Equal(WeaponDataTemp.LevelMax, SaveManager.MyProfile.GetLevel(WeaponType.PISTOL));
         Assert.Equal(99999, SaveManager.MyProfile.Money);
     }
+
+    [Fact]
+    public void UnlockedWeaponPutInASlotIsFiredInTheRun()
+    {
+        Open(20000, "WeaponMACHINEGUN");
+        Game.Run("tap UnlockNow");
+        Game.Run("tap BtnSlot1");
+        Game.Run("tap WeaponSHOTGUN");
+        Game.Run("tap BtnSlot2");
+        Assert.Equal(new[] { 0, 1, -1 }, SaveManager.MyProfile.ListActiveWeapon);
+
+        Game.Run("tap BtnBackWeapon");
+        Game.Run("tap BtnStart");
+        Game.Run("tap BtnPlay");
+        Engine.Run(3);
+        Assert.Equal("MACHINEGUN", HUDManager.Instance.WeaponIcon[1].spriteName);
+        Game.Run("tap Slot1");
+        var gun = CharacterManager.Instance.player.CurrentWeapon;
+        Assert.Equal(40, gun.BulletMax);
+        Game.Run("touch 800 300");
+        Assert.Equal(39, gun.BulletCurrent);
+        Assert.Equal("39", HUDManager.Instance.lblBullet.text);
+    }
 }
