@@ -21,7 +21,7 @@ public static class Allies
         Engine.Prefab("HostageShield", go => Ally<ShieldPlayer>(go, false));
         Engine.Prefab("Weapon/KATANA", go => go.AddComponent<WeaponBase>());
         Engine.Prefab("Weapon/SHIELD", go => go.AddComponent<WeaponBase>());
-        Engine.Prefab("BoxGift", null);
+        Engine.Prefab("BoxGift", go => Body<BoxGift>(go, true, new Vector3(3, 3, 2)));
         Engine.Prefab("Toy", go =>
         {
             var toy = go.AddComponent<ToyEntity>();

@@ -60,6 +60,10 @@ public class BaseEnemy : CharacterEntity
 		{
 			CreateWeapon(EnemyWeaponType);
 		}
+		else if (CurrentWeapon != null)
+		{
+			CurrentWeapon.Init(this, EnemyWeaponType);
+		}
 		IsInited = true;
 	}
 

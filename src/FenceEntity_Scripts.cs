@@ -9,6 +9,6 @@ public class FenceEntity_Scripts : CharacterEntity
 
 	public override void GetShootAtContact(float damage, Vector3 contactPoint)
 	{
-		CurrentHp -= damage;
+		CurrentHp -= Mathf.Max(damage, 0);
 	}
 }

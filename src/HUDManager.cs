@@ -67,12 +67,14 @@ public class HUDManager : MonoBehaviour
         timeScaleBeforePause = Time.timeScale;
         ChangeTimeScale(0f);
         pausePanel.SetActive(true);
+        MenuScreen.instance.ShowTouchTarget(false);
     }
 
     public void Resume()
     {
         IsPause = false;
         pausePanel.SetActive(false);
+        MenuScreen.instance.ShowTouchTarget(true);
         ChangeTimeScale(timeScaleBeforePause);
     }
 
@@ -135,7 +137,7 @@ public class HUDManager : MonoBehaviour
         if (player.WeaponList[slot] == null || !player.ChangeWeapon(slot))
             return;
         mCurrentWeapon = slot;
-        SetBulletCurrent(player.CurrentWeapon.BulletCurrent);
+        SetBulletCurrent(player.CurrentWeapon.IsReloading ? 0 : player.CurrentWeapon.BulletCurrent);
     }
 
     public void Reload()

@@ -116,6 +116,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 		set
 		{
 			isFeverTime = value;
+			ItemManager.Instance.BonusDiamond = value;
 		}
 	}
 
@@ -445,6 +446,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 					CurrentActionType = ActionType.RELOAD_WARNING;
 				}
 				ReloadWarningEffect.SetActive(true);
+				HUDManager.Instance.ReloadWarning[HUDManager.Instance.mCurrentWeapon].SetActive(true);
 			}
 		}
 		else

@@ -43,6 +43,7 @@ public class TowerEntity : FenceEntity_Scripts
             LblLevelTower.gameObject.SetActive(true);
             mTowerEnemy.CurrentActionType = ActionType.DIED;
             GameManager.Instance.LevelStage++;
+            LblLevelTower.Text = GameManager.Instance.LevelStage + "";
             StartAnimation();
         }
     }

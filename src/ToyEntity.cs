@@ -40,6 +40,7 @@ public class ToyEntity : MonoBehaviour
             diamondGroup.SetActive(true);
             txtDiamond.text = diamondBonus.ToString();
             Util.SetCurrentDiamond(Util.GetCurrentDiamond() + diamondBonus);
+            MenuScreen.instance.UpdateDiamond();
         }
     }
     #endregion

@@ -72,6 +72,7 @@ public class RunTests : GameTest
         Assert.Equal(target.x, p.mTarget.transform.position.x, 1);
         Touch(target);
         Assert.True(p.ReloadWarningEffect.activeSelf);
+        Assert.True(HUDManager.Instance.ReloadWarning[0].activeSelf);
 
         Game.Run("tap BtnReload");
         Engine.Run(1);
@@ -86,6 +87,15 @@ public class RunTests : GameTest
         Assert.Equal(40, p.CurrentWeapon.BulletMax);
         Assert.Equal("40", HUDManager.Instance.lblBullet.text);
         Assert.False(pistol.gameObject.activeSelf);
+        Game.Run("tap BtnPause");
+        Touch(target);
+        Game.Run("tap BtnResume");
+        Assert.Equal(40, p.CurrentWeapon.BulletCurrent);
+        Touch(target);
+        Game.Run("tap BtnReload");
+        Game.Run("tap Slot0");
+        Game.Run("tap Slot1");
+        Assert.Equal("0", HUDManager.Instance.lblBullet.text);
     }
 
     [Fact]
@@ -112,6 +122,73 @@ public class RunTests : GameTest
         Assert.False(Enemies.Contains(enemy));
         Assert.False(enemy.gameObject.activeSelf);
         Assert.True(enemy != null);
+        enemy.Init(2000, CharacterManager.Instance.transform);
+        Assert.Equal(21, enemy.CurrentWeapon.Level);
+    }
+
+    [Fact]
+    public void TheTowerShrugsOffWeakShotsAndStrongOnesBringItDownOnce()
+    {
+        SaveManager.MyProfile.ListActiveWeapon = new[] { 0, (int)WeaponType.ROCKET, -1 };
+        SaveManager.MyProfile.SetLevel(5, WeaponType.ROCKET);
+        StartRun();
+        GameManager.Instance.IsDebug = true;
+        var tower = Engine.Find("Tower").GetComponent<TowerEntity>();
+        Player.transform.position = new Vector3(tower.transform.position.x - 15, -16, 0);
+        for (int i = 0; i < 3; i++) Touch(tower.transform.position);
+        Assert.Equal(280, tower.CurrentHp);
+
+        Game.Run("tap Slot1");
+        for (int i = 0; i < 80 && GameManager.Instance.LevelStage == 1; i++)
+        {
+            if (Player.CurrentWeapon.BulletCurrent == 0) Game.Run("tap BtnReload");
+            Touch(tower.transform.position);
+        }
+        Touch(tower.transform.position);
+        Assert.Equal(2, GameManager.Instance.LevelStage);
+        Assert.Equal("2", tower.transform.Find("LblLevel").GetComponent<EasyFontTextMesh>().Text);
+        var boxes = 0;
+        foreach (Transform t in tower.transform.parent) if (t.name == "BoxGift(Clone)") boxes++;
+        Assert.Equal(1, boxes);
+    }
+
+    [Fact]
+    public void AFallingGiftBoxGivesTheShieldOrHalfTheHpAndGoes()
+    {
+        StartRun();
+        var p = Player;
+        bool shield = false, healed = false;
+        for (int i = 0; i < 20 && !(shield && healed); i++)
+        {
+            p.CurrentHp = 20;
+            p.mShieldElectric.gameObject.SetActive(false);
+            var box = (GameObject)Object.Instantiate(Resources.Load("BoxGift"));
+            box.transform.position = p.transform.position + new Vector3(0, 15, 0);
+            Engine.Run(1);
+            Assert.True(box == null);
+            Assert.NotEqual(p.mShieldElectric.gameObject.activeSelf, p.CurrentHp == 70);
+            shield |= p.mShieldElectric.gameObject.activeSelf;
+            healed |= p.CurrentHp == 70;
+        }
+        Assert.True(shield && healed);
+    }
+
+    [Fact]
+    public void AToyPoppedInFeverTimeAddsGemsToTheMenu()
+    {
+        FB.Login("", r => { });
+        SaveManager.ListScore = new List<PlayerWithScore> { new PlayerWithScore { user = new PlayerUser { id = FB.UserId, name = "me" }, score = 96 } };
+        StartRun();
+        GameManager.Instance.IsDebug = true;
+        var gems = Util.GetCurrentDiamond();
+        for (var x = 850f; x < 1005; x++)
+        {
+            Player.transform.position = new Vector3(x, -16, 0);
+            Engine.Frame();
+            Assert.Equal(x >= 1000 ? gems + 5 : gems, Util.GetCurrentDiamond());
+        }
+        Assert.True(Player.IsFeverTime);
+        Assert.Equal((gems + 5).ToString(), MenuScreen.instance.diamondTxt.text);
     }
 
     [Fact]
