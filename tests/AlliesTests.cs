@@ -92,6 +92,21 @@ public class AlliesTests : GameTest
     }
 
     [Fact]
+    public void DroneLaserAtAnEnemyBelowHits()
+    {
+        StartRun("DRONE");
+        var enemy = Enemy(Chars.pistolEnemyPrefab, X(Player) + 20, 10000);
+        foreach (var drone in Allies<DromePLayer>())
+        {
+            drone.ForceFollowPlayer = false;
+            iTween.Stop(drone.gameObject);
+            drone.transform.position = new Vector3(X(enemy) + 2, -4, 0);
+            drone.CurrentActionType = ActionType.IDLE;
+        }
+        RunUntil(() => enemy.CurrentHp < 10000, 6);
+    }
+
+    [Fact]
     public void ArrowsBarrelsTowersAndCoinPopupsActInARun()
     {
         StartRun();
@@ -179,6 +194,26 @@ public class AlliesTests : GameTest
     }
 
     [Fact]
+    public void ScoresPostedAndFriendsInTheScoreFileAreRankedAndMarkedAfterARestart()
+    {
+        System.IO.File.WriteAllText(System.Environment.GetEnvironmentVariable("FB_SCORES_PATH"), "ann\tAnn\t12\n");
+        SaveManager.MyProfile.Score = 30;
+        FacebookManager.Instance.LoginFB(FacebookManager.TypeAction.CreateOrUpdateScore);
+        FB.IsInitialized = FB.IsLoggedIn = false;
+        SaveManager.ListScore.Clear();
+        Game.Start("TopScene");
+        Engine.Run(1);
+        Assert.True(TopSceneManager.Instance.start.activeSelf);
+        StartRun();
+        var grid = RankingTable.Instance.grid;
+        Assert.Equal("30m", grid.GetChild(0).FindChildByName("lbScore").GetComponent<UILabel>().text);
+        Assert.Equal("Ann", grid.GetChild(1).FindChildByName("lbName").GetComponent<UILabel>().text);
+        var ann = GameManager.Instance.gameCamera.GetComponentInChildren<ScoreMap>();
+        Assert.Equal("Ann", ann.lbName.text);
+        Assert.Equal("12m", ann.lbScore.text);
+    }
+
+    [Fact]
     public void ArrowHurtsPlayerATenthAndEnemyFullyAndSlowsThemForFiveSeconds()
     {
         StartRun();
@@ -198,6 +233,17 @@ public class AlliesTests : GameTest
         Arrow(true, enemy);
         Assert.Equal(0, enemy.CurrentHp);
         Assert.Equal(enemy.OrgSpeed, enemy.Speed);
+    }
+
+    [Fact]
+    public void ArrowsThatMeetAreNotParentedInALoop()
+    {
+        StartRun();
+        var a = Arrow(false, Player);
+        var b = Arrow(true, Player);
+        Engine.Collide(b.gameObject, a.gameObject);
+        Assert.Same(Player.transform, a.transform.parent);
+        Assert.Same(a.transform, b.transform.parent);
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Plain stand-in for Unity's Transform (world position composes parents' position and scale only; rotations as quaternions).
+// Plain stand-in for Unity's Transform (world position composes parents' position, rotation and scale; rotations as quaternions; no parent loops).
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +22,7 @@ namespace UnityEngine
 		public void SetParent(Transform value, bool worldPositionStays = true)
 		{
 			if (ReferenceEquals(value, p)) return;
+			for (var t = value; t != null; t = t.p) if (ReferenceEquals(t, this)) return;
 			Vector3 pos = position, scale = lossyScale;
 			var rot = rotation;
 			bool was = gameObject.activeInHierarchy;
@@ -39,9 +40,17 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get => p == null ? localPosition : p.position + Vector3.Scale(p.lossyScale, localPosition);
-			set => localPosition = p == null ? value : Div(value - p.position, p.lossyScale);
+			get => p == null ? localPosition : p.ToWorld(localPosition);
+			set => localPosition = p == null ? value : p.ToLocal(value);
 		}
+
+		Vector3 ToWorld(Vector3 v)
+		{
+			v = localPosition + localRotation * Vector3.Scale(localScale, v);
+			return p == null ? v : p.ToWorld(v);
+		}
+
+		Vector3 ToLocal(Vector3 v) => Div(Quaternion.Inverse(localRotation) * ((p == null ? v : p.ToLocal(v)) - localPosition), localScale);
 
 		public Vector3 lossyScale => p == null ? localScale : Vector3.Scale(p.lossyScale, localScale);
 
