@@ -18,6 +18,7 @@ public static class CutScene
         Chain(manager.picture2, manager.picture3);
         Chain(manager.picture3, manager.picture4);
         manager.picture4.GetComponent<TweenAlpha>().AddOnFinished(manager.StartToTopScene);
+        manager.LogScreen();
     }
 
     static GameObject Picture(string name, Transform parent, bool active, bool moves)

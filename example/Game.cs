@@ -33,6 +33,7 @@ public static class Game
         if (!t.gameObject.activeSelf) return;
         var label = t.GetComponent<UILabel>();
         if (label != null) text.Append(t.name).Append(": ").Append(label.text).Append('\n');
+        if (t.GetComponent<UIButton>() != null) text.Append('[').Append(t.name).Append("]\n");
         foreach (Transform child in t) AppendLabels(child, text);
     }
 
@@ -44,8 +45,14 @@ public static class Game
         {
             case "tap":
                 var button = Engine.Find(words[1])?.GetComponent<UIButton>();
-                if (button == null) return "no button " + words[1];
+                if (button == null || !button.isActiveAndEnabled) return "no button " + words[1];
                 button.OnClick();
+                Engine.Frame();
+                break;
+            case "slide":
+                var slider = Engine.Find(words[1])?.GetComponent<UISlider>();
+                if (slider == null || !slider.isActiveAndEnabled) return "no slider " + words[1];
+                slider.value = float.Parse(words[2]);
                 Engine.Frame();
                 break;
             case "key":
@@ -66,7 +73,7 @@ public static class Game
             case "show":
                 return Application.loadedLevelName + "\n" + Labels();
             default:
-                return "commands: tap NAME | key NAME | joy X Y | touch X Y | run FRAMES | show | quit";
+                return "commands: tap NAME | slide NAME VALUE | key NAME | joy X Y | touch X Y | run FRAMES | show | quit";
         }
         return "ok";
     }

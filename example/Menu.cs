@@ -65,6 +65,12 @@ public static class Menu
     {
         var table = Ui.Add<RankingTable>("Ranking", parent);
         table.grid = Ui.Go("Grid", table.transform).transform;
+        table.myRanking = Ui.Add<MyRanking>("MyRanking", table.transform, false);
+        var r = table.myRanking.transform;
+        table.myRanking.lbNumber = Ui.Label("lbMyNumber", r);
+        table.myRanking.lbName = Ui.Label("lbMyName", r);
+        table.myRanking.lbScore = Ui.Label("lbMyScore", r);
+        table.myRanking.avatar = Ui.Add<UITexture>("MyAvatar", r);
         table.rowPrefab = Engine.Prefab(null, go =>
         {
             go.name = "RankingRow";

@@ -16,6 +16,7 @@ public class PurchaseConfirm : MonoBehaviour
     public void OnOK()
     {
         item.OnBought();
+        item.Init();
         gameObject.SetActive(false);
     }
 

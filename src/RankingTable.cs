@@ -7,6 +7,7 @@ public class RankingTable : MonoBehaviour
 
     public RankingPlayerEntity rowPrefab;
     public Transform grid;
+    public MyRanking myRanking;
 
     private int rowCount;
 
@@ -42,6 +43,12 @@ public class RankingTable : MonoBehaviour
         if (rowCount < list.Count)
         {
             AddRow().IsLoadMore();
+        }
+        int me = list.FindIndex(p => p.user.id == FB.UserId);
+        myRanking.gameObject.SetActive(me >= 0);
+        if (me >= 0)
+        {
+            myRanking.InitData(me + 1, list[me]);
         }
     }
 

@@ -11,6 +11,7 @@ public class CutSceneTests : GameTest
         var manager = CutSceneManager.Instance;
         Assert.Equal("Skip", manager.lblSkip.text);
         Assert.Equal(ScreenType.CUT_SCREEN, Util.CurrentScreenType);
+        Assert.Equal("Screen: Cut Scene", GoogleAnalyticsV3.instance.Logged[^1]);
 
         manager.StartToTopScene();
         manager.picture2.transform.localPosition = Vector3.zero;

@@ -60,7 +60,7 @@ public class MenuTests : GameTest
         Assert.Equal(0.6f, dialog.sliderEffect.value);
         Assert.True(Engine.Find("3").GetComponent<UIToggle>().value);
 
-        dialog.sliderMusic.value = 0.8f;
+        Game.Run("slide SliderMusic 0.8");
         Game.Run("tap 2");
         Game.Run("tap BtnSaveSetting");
         Assert.False(dialog.gameObject.activeSelf);
@@ -120,6 +120,26 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void OwnRankRowShowsItsRankAndScoreAmongFriends()
+    {
+        FB.Login("", r => { });
+        SaveManager.ListScore = new List<PlayerWithScore>();
+        foreach (var (id, score) in new[] { ("Ann", 1200), (FB.UserId, 800), ("Bob", 2500) })
+            SaveManager.ListScore.Add(new PlayerWithScore { user = new PlayerUser { id = id, name = id }, score = score });
+        try
+        {
+            Game.Start("GameScene");
+            var mine = RankingTable.Instance.myRanking;
+            Assert.Equal("3", mine.lbNumber.text);
+            Assert.Equal("800m", mine.lbScore.text);
+        }
+        finally
+        {
+            SaveManager.ListScore = new List<PlayerWithScore>();
+        }
+    }
+
+    [Fact]
     public void BuyingX2ThroughItsConfirmSpendsGemsOnBothLabels()
     {
         Util.SetCurrentDiamond(400);
@@ -133,6 +153,7 @@ public class MenuTests : GameTest
         Game.Run("tap BtnBuyOK");
         Assert.False(confirm.activeSelf);
         Assert.Equal(owned + 10, PlayerPrefs.GetInt("ItemCurent_X2"));
+        Assert.Equal((owned + 10).ToString(), Engine.Find("BuyX2").GetComponent<ButtonItem>().currentTxt.text);
         Assert.Equal(100, Util.GetCurrentDiamond());
         Assert.Equal("100", PanelShop.instance.diamond.text);
         Assert.Equal("100", Menu.diamondTxt.text);
