@@ -60,7 +60,9 @@ public static class Game
                 Engine.Frame();
                 break;
             case "joy":
-                Engine.Find("Joystick").GetComponent<UIJoystick>().position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
+                var joystick = Engine.Find("Joystick")?.GetComponent<UIJoystick>();
+                if (joystick == null) return "no joystick";
+                joystick.position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
                 break;
             case "touch":
                 Engine.Touch(new Vector2(float.Parse(words[1]), float.Parse(words[2])), TouchPhase.Ended);

@@ -118,6 +118,7 @@ public class RunTests : GameTest
         Assert.Equal(ActionType.DIED, enemy.CurrentActionType);
         Assert.True(SaveManager.MyProfile.CountKilledEnemy > 0);
         Assert.Equal(5 * SaveManager.MyProfile.CountKilledEnemy, SaveManager.MyProfile.SessionMoney);
+        GameManager.Instance.IsPlay = false;
         Engine.Run(2);
         Assert.False(Enemies.Contains(enemy));
         Assert.False(enemy.gameObject.activeSelf);
