@@ -78,14 +78,12 @@ public class DromePLayer : BaseEnemy
                 var listEnemies = CharacterManager.Instance.ListEnemies;
                 if (listEnemies.size > 0)
                 {
-                    targetTransform = listEnemies[0].transform;
-                    for (int i = 1; i < listEnemies.size; i++)
+                    targetTransform = null;
+                    for (int i = 0; i < listEnemies.size; i++)
                     {
                         if (listEnemies[i] == null) continue;
 
-                        // Index 0 is taken without a null check, so a null first entry makes this
-                        // access fail.
-                        if (Vector2.Distance(CharacterManager.Instance.player.transform.position, targetTransform.position) > Vector2.Distance(CharacterManager.Instance.player.transform.position, listEnemies[i].transform.position))
+                        if (targetTransform == null || Vector2.Distance(CharacterManager.Instance.player.transform.position, targetTransform.position) > Vector2.Distance(CharacterManager.Instance.player.transform.position, listEnemies[i].transform.position))
                         {
                             targetTransform = listEnemies[i].transform;
                         }
@@ -373,13 +371,12 @@ public class DromePLayer : BaseEnemy
             Hashtable arguments = iTween.Hash("position", target, "time", (Vector3.Distance(target, MyTransform.position)) / 30, "easetype", iTween.EaseType.easeOutCubic, "oncomplete", "OnMoveDone");
             iTween.MoveTo(gameObject, arguments);
 
-            // Compares a screen-space X with a world X; the tilt only shows which way it is
-            // flying.
-            if (targetX < MyTransform.position.x)
+            // The tilt only shows which way it is flying.
+            if (target.x < MyTransform.position.x)
             {                
                 MyTransform.localEulerAngles = new Vector3(0, 0, 10);
             }
-            else if(targetX > MyTransform.position.x)
+            else if(target.x > MyTransform.position.x)
             {
                 MyTransform.localEulerAngles = new Vector3(0, 0, -10);
             }

@@ -69,7 +69,7 @@ public class DyingAlert : MonoBehaviour
     {
         if (isActive)
         {
-            tween.enabled = yes;
+            tween.enabled = !yes;
         }
     }
     

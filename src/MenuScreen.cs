@@ -240,7 +240,7 @@ public class MenuScreen : BaseWindow {
 
     /// <summary>
     /// Checks the login time again, shows the board, restarts the countdown from the stored total
-    /// and stops the cell pulse.
+    /// less the time since it was stored, and stops the cell pulse.
     /// </summary>
     public void ShowBoardLoginBonus() {
         DailyGiftManager.instance.CheckTimeLogin();

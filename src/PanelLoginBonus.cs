@@ -16,6 +16,7 @@ public class PanelLoginBonus : MonoBehaviour {
     public LoginReward[] rewards;
 
     private int totalResetTime;
+    private float resetStartTime;
 
 	/// <summary>
 	/// Only the first instance registers. Later copies remove this component.
@@ -72,7 +73,7 @@ public class PanelLoginBonus : MonoBehaviour {
     }
 
     public void DisplayResetTime() {
-        StartCoroutine(IEDisplayResetTime(totalResetTime));
+        StartCoroutine(IEDisplayResetTime(totalResetTime - (int)(Time.unscaledTime - resetStartTime)));
     }
 
     /// <summary>
@@ -82,6 +83,7 @@ public class PanelLoginBonus : MonoBehaviour {
     IEnumerator IEDisplayResetTime(int totalTime) {
         if (totalTime > 0) {
             totalResetTime = totalTime;
+            resetStartTime = Time.unscaledTime;
             float startTime = Time.unscaledTime;
             int countDownSeconds = totalTime;
             float guiTime = Time.unscaledTime - startTime;

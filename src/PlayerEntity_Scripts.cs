@@ -87,6 +87,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 		set
 		{
 			unlimitedBullet = value;
+			unlimitedTimeCount = 0;
 			unlimitEff.SetActive(unlimitedBullet);
 		}
 	}
@@ -604,6 +605,10 @@ public class PlayerEntity_Scripts : CharacterEntity
 
 	public override void Died()
 	{
+		if (CurrentActionType == ActionType.DIED)
+		{
+			return;
+		}
 		HUDManager.Instance.ClearHpBar();
 		HUDManager.Instance.ChangeTimeScale(0.4f);
 		CurrentActionType = ActionType.DIED;

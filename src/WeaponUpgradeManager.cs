@@ -123,7 +123,7 @@ public class WeaponUpgradeManager : BaseWindow
             break;
 
             case WeaponType.FLAMETHROWER:
-            strNameWeapon = "FRAMETHROWER";
+            strNameWeapon = "FLAMETHROWER";
             break;
 
             case WeaponType.SUPPORTBOMBING:

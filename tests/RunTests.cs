@@ -247,6 +247,8 @@ public class RunTests : GameTest
         Assert.Equal("70m", menu.LbDistance.text);
         Assert.Equal("125", menu.LbMoney.text);
         Assert.Equal(125, SaveManager.MyProfile.Money);
+        Player.GetShootAtContact(1000, Player.transform.position);
+        Assert.Equal(0, Time.timeScale);
 
         Game.Run("tap BtnReplay");
         Engine.Run(1);
