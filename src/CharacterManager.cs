@@ -248,15 +248,15 @@ public class CharacterManager : MonoBehaviour
     /// </summary>
     public void CallFriends()
     {
-		var friend = Instantiate(MyPrefabManager.GetObjectPrefabPath("HostageSnipper") as GameObject) as GameObject;
+		var friend = Instantiate(MyPrefabManager.GetObjectPrefabPath("HostageSnipper")) as GameObject;
 		friend.transform.parent = transform;
 		friend.transform.localPosition = player.transform.localPosition;
 
-		friend = Instantiate(MyPrefabManager.GetObjectPrefabPath("HostageKatana") as GameObject) as GameObject;
+		friend = Instantiate(MyPrefabManager.GetObjectPrefabPath("HostageKatana")) as GameObject;
 		friend.transform.parent = transform;
 		friend.transform.localPosition = player.transform.localPosition;
 
-		friend = Instantiate(MyPrefabManager.GetObjectPrefabPath("HostageShield") as GameObject) as GameObject;
+		friend = Instantiate(MyPrefabManager.GetObjectPrefabPath("HostageShield")) as GameObject;
 		friend.transform.parent = transform;
 		friend.transform.localPosition = player.transform.localPosition;
     }

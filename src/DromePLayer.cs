@@ -41,7 +41,7 @@ public class DromePLayer : BaseEnemy
 
         // inputs[0] must be an int distance; it sets the drone's level.
         int dist = (int)inputs[0];
-        Level = AppearanceEnemy.GetEnemyLevelByDistance((int)dist);
+        Level = AppearanceEnemy.GetEnemyLevelByDistance(dist);
         IsInited = true;
 
         timeChagePosition = 0;
@@ -263,7 +263,7 @@ public class DromePLayer : BaseEnemy
 
         HpBar.gameObject.SetActive(true);
 
-        HpBarContent.ClipRect = new Rect((float)CurrentHp / MaxHP - 1, 0, 1, 1);
+        HpBarContent.ClipRect = new Rect(CurrentHp / MaxHP - 1, 0, 1, 1);
 
         if (CurrentHp <= 0)
         {
@@ -352,7 +352,7 @@ public class DromePLayer : BaseEnemy
             targetY = Random.Range(Screen.height / 2, Screen.height);
 
             //random target
-            Vector3 target = Camera.main.ScreenToWorldPoint(new Vector3((float)targetX, (float)targetY));
+            Vector3 target = Camera.main.ScreenToWorldPoint(new Vector3(targetX, targetY));
             target.z = 0; //offset draw depth
 
             // A point within 10 units of the target is pushed out to 7-17 units on the same side

@@ -12,7 +12,7 @@ public class KatanaPlayer : Hostage
         // The inherited weapon is hidden so only the katana shows in the hand.
         base.orgWeapon.gameObject.SetActive(false);
         GameObject original = null;
-        original = (UnityEngine.Object.Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/KATANA")) as GameObject);
+        original = UnityEngine.Object.Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/KATANA")) as GameObject;
 
         this.CurrentWeapon = original.GetComponent<WeaponBase>();
         original.transform.parent = this.handTransform;
@@ -43,7 +43,7 @@ public class KatanaPlayer : Hostage
         // Screen x of the ally; at or beyond either edge it drops its target and runs right toward
         // a point 5 to 20 units ahead of the player.
         float num = GameManager.Instance.gameCamera.WorldToScreenPoint(base.transform.position).x;
-        if (num <= 0f || num >= (float)Screen.width)
+        if (num <= 0f || num >= Screen.width)
         {
             this.targetEnemy = null;
             this.CurrentActionType = ActionType.RUN_FORWARD;
@@ -132,7 +132,7 @@ public class KatanaPlayer : Hostage
             }
             // The pick must be on screen to the right edge and still alive, otherwise the current
             // target is kept.
-            if (index < this.listEnemies.size && GameManager.Instance.gameCamera.WorldToScreenPoint(this.listEnemies[index].transform.position).x < (float)Screen.width && this.listEnemies[index].CurrentHp > 0f)
+            if (index < this.listEnemies.size && GameManager.Instance.gameCamera.WorldToScreenPoint(this.listEnemies[index].transform.position).x < Screen.width && this.listEnemies[index].CurrentHp > 0f)
             {
                 this.targetEnemy = this.listEnemies[index];
                 this.CurrentActionType = ActionType.RUN_FORWARD;

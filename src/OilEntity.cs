@@ -81,7 +81,7 @@ public class OilEntity : CharacterEntity
 
         // Shifts the clip rect left by the fraction of HP lost, e.g. 60 of 120 HP gives x = -0.5,
         // hiding half the bar.
-        HpBarContent.ClipRect = new Rect((float)CurrentHp / MaxHP - 1, 0, 1, 1);
+        HpBarContent.ClipRect = new Rect(CurrentHp / MaxHP - 1, 0, 1, 1);
 
         GameObject bloodEffect = Instantiate(ShootToSteelEffect) as GameObject;
         bloodEffect.transform.parent = transform;

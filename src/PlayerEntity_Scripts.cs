@@ -141,7 +141,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 		WeaponTransform = transform.FindChildByName("Weapon");
 
 		mShieldElectric = transform.FindChildByName("SHIELDELECTRIC").GetComponent<ShieldElectric>();;
-		mShieldElectric.InitData(120, 1f, 0f, false, false, mShieldElectric.transform, (Vector2)mShieldElectric.transform.localPosition);
+		mShieldElectric.InitData(120, 1f, 0f, false, false, mShieldElectric.transform, mShieldElectric.transform.localPosition);
 		mShieldElectric.gameObject.SetActive(false);
 
 		IsInited = true;

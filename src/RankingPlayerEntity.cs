@@ -47,7 +47,7 @@ public class RankingPlayerEntity : MonoBehaviour
 		}
 		lbName.text = data.user.name;
 		// Invariant N0 formatting, e.g. 12345 becomes "12,345m" on any device locale.
-		lbScore.text = data.score.ToString("N0", CultureInfo.InvariantCulture).ToString() + "m";
+		lbScore.text = data.score.ToString("N0", CultureInfo.InvariantCulture) + "m";
 		// The avatar is requested at 100×100 and loaded into the texture found above.
 		FacebookManager.Instance.GetAvartarById(data.user.id, avatar, 100, 100);
 	}

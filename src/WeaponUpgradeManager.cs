@@ -172,7 +172,7 @@ public class WeaponUpgradeManager : BaseWindow
             lblName.Equals("LblMoneyUpgrade"))
         {
             int money = int.Parse(text);
-            text = (money).ToString("N0", CultureInfo.InvariantCulture).ToString();
+            text = money.ToString("N0", CultureInfo.InvariantCulture);
         }
 
         Transform btn = Utilizer.FindChildByName(transform, lblName);
