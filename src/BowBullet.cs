@@ -37,8 +37,7 @@ public class BowBullet : BulletBase
         transform.parent = collision.transform;
         v3.z *= collision.transform.localScale.x;
         transform.localEulerAngles = v3;
-        v3 = collision.transform.localScale;
-        transform.localScale = v3;
+        transform.localScale = collision.transform.localScale;
 
         CharacterEntity character = collision.gameObject.GetComponent<CharacterEntity>();
         GetHit(character, true);

@@ -41,22 +41,20 @@ public class CharacterManager : MonoBehaviour
         set
         {
             stageLevel = value;
-            float tempValue = 0;
             // Stage 1 adds one second to every spawn gap and stage 2 adds nothing; from stage 3
             // the delay is 0.2 - 0.1 * stage, e.g. stage 5 gives -0.3, so gaps shrink.
             switch (stageLevel)
             {
                 case 1:
-                    tempValue = 1;
+                    delayTime = 1;
                     break;
                 case 2:
-                    tempValue = 0;
+                    delayTime = 0;
                     break;
                 default:
-                    tempValue = stageLevel * (-0.1f) + 0.2f;
+                    delayTime = stageLevel * (-0.1f) + 0.2f;
                     break;
             }
-            delayTime = tempValue;
         }
     }
 

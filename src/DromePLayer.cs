@@ -230,14 +230,13 @@ public class DromePLayer : BaseEnemy
     }
 
     /// <summary>
-    /// Returns the angle from v to v1 in degrees, measured counter-clockwise from +X, in the range
-    /// (0, 360]; e.g. straight up (0,1) gives 90 and a zero vector gives 360.
+    /// Returns the angle from one point to the other in degrees, measured counter-clockwise from +X,
+    /// in the range (0, 360]; e.g. straight up (0,1) gives 90 and a zero vector gives 360.
     /// </summary>
-    public static float GetDegree(Vector3 v, Vector3 v1)
+    public static float GetDegree(Vector3 from, Vector3 to)
     {
-        Vector3 v2 = v1 - v;
-        Vector2 v3 = new Vector2(v2.x, v2.y);
-        var rad = Mathf.Atan2(-v3.y, v3.x);
+        Vector3 direction = to - from;
+        var rad = Mathf.Atan2(-direction.y, direction.x);
 
         if (rad < 0)
         {
@@ -311,10 +310,7 @@ public class DromePLayer : BaseEnemy
     {
         attacking = false;
 
-        // direction is computed but not passed on; the bullet path comes from bulletPoint and
-        // bulletPointEnd.
-        var direction = bulletPoint.position - bulletPoint.right;
-
+        // The bullet path comes from bulletPoint and bulletPointEnd.
         GameObject BulletObject = Instantiate(BulletAsset) as GameObject;
         BulletObject.transform.parent = CharacterManager.Instance.transform;
         BulletObject.transform.position = new Vector3(bulletPoint.position.x, bulletPoint.position.y, -0.1f);
@@ -429,10 +425,8 @@ public class DromePLayer : BaseEnemy
 		yield return new WaitForSeconds(1);
 		// The effect is unparented first so it survives Destroy below.
 		eff.parent = null;
-		Object obj = MyPrefabManager.GetCommonPrefabPath("ExplosionBig");
-		GameObject exp = Instantiate(obj, transform.position, Quaternion.identity) as GameObject;
+		GameObject exp = Instantiate(MyPrefabManager.GetCommonPrefabPath("ExplosionBig"), transform.position, Quaternion.identity) as GameObject;
 		exp.transform.localScale = new Vector3(0.5f,0.5f,0.5f);
-		float distance = Vector3.Distance(transform.position, CharacterManager.Instance.player.transform.position);
 
 
 

@@ -11,8 +11,7 @@ public class KatanaPlayer : Hostage
     {
         // The inherited weapon is hidden so only the katana shows in the hand.
         base.orgWeapon.gameObject.SetActive(false);
-        GameObject original = null;
-        original = UnityEngine.Object.Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/KATANA")) as GameObject;
+        GameObject original = UnityEngine.Object.Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/KATANA")) as GameObject;
 
         this.CurrentWeapon = original.GetComponent<WeaponBase>();
         original.transform.parent = this.handTransform;

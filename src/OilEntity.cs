@@ -98,7 +98,6 @@ public class OilEntity : CharacterEntity
             HpBar.gameObject.SetActive(false);
             Fire();
             CurrentActionType = ActionType.DIED;
-            string layer = LayerMask.LayerToName(this.gameObject.layer);
             // Moves the dead barrel onto the player's layer, presumably so the player stops
             // colliding with it during the 1.5s before removal.
             this.gameObject.layer = CharacterManager.Instance.player.gameObject.layer;
@@ -113,7 +112,6 @@ public class OilEntity : CharacterEntity
     {
         isFire = true;
         float scale = 1f;
-        float radiusFire = this.radiusFire;
 
         GameObject effect = Instantiate(mExplode) as GameObject;
         effect.transform.parent = CharacterManager.Instance.transform;
@@ -121,8 +119,8 @@ public class OilEntity : CharacterEntity
         effect.transform.localScale = new Vector3(scale, scale, 1);
         effect.SetActive(true);
 
-        // Uses the local radiusFire copy; the sphere test catches every collider, including the
-        // barrel itself and non-characters, so GetHit must tolerate a null character.
+        // The sphere test catches every collider, including the barrel itself and
+        // non-characters, so GetHit must tolerate a null character.
         hitColliders = Physics.OverlapSphere(this.transform.position, radiusFire);
         for (int i = 0; i < hitColliders.Length; i++)
         {

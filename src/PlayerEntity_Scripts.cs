@@ -140,7 +140,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 
 		WeaponTransform = transform.FindChildByName("Weapon");
 
-		mShieldElectric = transform.FindChildByName("SHIELDELECTRIC").GetComponent<ShieldElectric>();;
+		mShieldElectric = transform.FindChildByName("SHIELDELECTRIC").GetComponent<ShieldElectric>();
 		mShieldElectric.InitData(120, 1f, 0f, false, false, mShieldElectric.transform, mShieldElectric.transform.localPosition);
 		mShieldElectric.gameObject.SetActive(false);
 
@@ -356,7 +356,6 @@ public class PlayerEntity_Scripts : CharacterEntity
 	
 	public void InitListWeapon()
 	{
-		GameObject go = null;
 		for (int i = 0; i < mWeaponList.Count; i++)
 		{
 			// Weapons made by the last call are destroyed first so that calling this again does
@@ -378,7 +377,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 				mWeaponList.Add(null);
 				continue;
 			}
-			go = Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/" + ((WeaponType)SaveManager.MyProfile.ListActiveWeapon[i]).ToString())) as GameObject;
+			GameObject go = Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/" + ((WeaponType)SaveManager.MyProfile.ListActiveWeapon[i]).ToString())) as GameObject;
 			CurrentWeapon = go.GetComponent<WeaponBase>();
 			go.transform.parent = WeaponTransform;
 			CurrentWeapon.Init(this, (WeaponType)SaveManager.MyProfile.ListActiveWeapon[i]);
@@ -680,7 +679,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 		isFly = true;
 		// The effect is detached from the player so it stays where the rush began while the player
 		// moves away.
-		RushEffect.transform.parent = transform.parent.transform;
+		RushEffect.transform.parent = transform.parent;
 		if (RushToRight)
 		{
 			RushEffect.transform.localEulerAngles = new Vector3(0, 0, 0);

@@ -12,8 +12,7 @@ public class ShieldPlayer : Hostage
 	protected override void InitWeapon()
 	{
 		orgWeapon.gameObject.SetActive(false);
-		GameObject go = null;
-		go = Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/SHIELD")) as GameObject;
+		GameObject go = Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/SHIELD")) as GameObject;
 		CurrentWeapon = go.GetComponent<WeaponBase>();
 		go.transform.parent = handTransform;
 		go.transform.localPosition = Vector3.zero;

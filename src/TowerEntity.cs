@@ -56,10 +56,9 @@ public class TowerEntity : FenceEntity_Scripts
         smoke.localPosition = transform.localPosition + new Vector3(-2, 2, 0);
         smoke.gameObject.SetActive(true);
 
-        Object obj = MyPrefabManager.GetCommonPrefabPath("BoxGift");
-        GameObject obj2 = Instantiate(obj) as GameObject;
-        obj2.transform.parent = transform.parent;
+        GameObject box = Instantiate(MyPrefabManager.GetCommonPrefabPath("BoxGift")) as GameObject;
+        box.transform.parent = transform.parent;
         // The gift box spawns 10 units above the tower, under the same parent.
-        obj2.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + 10, transform.localPosition.z);
+        box.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + 10, transform.localPosition.z);
     }
 }

@@ -175,12 +175,11 @@ public class WeaponUpgradeManager : BaseWindow
             text = money.ToString("N0", CultureInfo.InvariantCulture);
         }
 
-        Transform btn = Utilizer.FindChildByName(transform, lblName);
+        Transform label = Utilizer.FindChildByName(transform, lblName);
         // A missing label is skipped without error.
-        if (btn != null)
+        if (label != null)
         {
-            UILabel lb = btn.GetComponent<UILabel>();
-            lb.text = text;
+            label.GetComponent<UILabel>().text = text;
         }
     }
 
