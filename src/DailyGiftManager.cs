@@ -164,7 +164,7 @@ public class DailyGiftManager : MonoBehaviour
                 Debug.Log("NGAY CUOI TRUOC KHI RESET: " + (dayLoginRewarded + 1));
 
                 // The completion bonus comes only when the gift just taken is the seventh.
-                if (dayLoginRewarded + 1 == 7)
+                if (dayLoginRewarded + 1 == TOTAL_GIFT)
                 {
                     Debug.Log("NHAN DUOC BONUS");
                     // Get complete bonus
@@ -190,7 +190,7 @@ public class DailyGiftManager : MonoBehaviour
             Debug.Log("KHONG NHAN DUOC PHAN THUONG");
             // With no reward today, the UI shows the current streak and marks it complete at
             // seven.
-            if (dayLoginRewarded == 7)
+            if (dayLoginRewarded == TOTAL_GIFT)
             {
                 InitLoginRewardUI(dayLoginRewarded, true);
             }

@@ -638,15 +638,14 @@ public class PlayerEntity_Scripts : CharacterEntity
 	{
 		if (CurrentHp <= 0)
 		{
-			// The thresholds 15 and 30 match DYING_HP_LEVEL2 and DYING_HP_LEVEL1; the lower the
-			// HP, the faster the alert pulses.
+			// The lower the HP, the faster the alert pulses.
 			DyingAlert.Instance.PauseWithValue(0.5f);
 		}
-		else if (CurrentHp <= 15)
+		else if (CurrentHp <= DYING_HP_LEVEL2)
 		{
 			DyingAlert.Instance.StartTween(0.3f);
 		}
-		else if (CurrentHp <= 30)
+		else if (CurrentHp <= DYING_HP_LEVEL1)
 		{
 			DyingAlert.Instance.StartTween(0.8f);
 		}
