@@ -30,13 +30,13 @@ public class BowBullet : BulletBase
         MyRigidbody.rotation = transform.rotation;
         GetComponent<BoxCollider>().enabled = false;
 
-        Vector3 v3 = transform.localEulerAngles;
+        Vector3 angles = transform.localEulerAngles;
         // Angles are cleared before parenting, then z is scaled by the parent's x scale. A parent
         // flipped to -1 mirrors 30 to -30.
         transform.localEulerAngles = Vector3.zero;
         transform.parent = collision.transform;
-        v3.z *= collision.transform.localScale.x;
-        transform.localEulerAngles = v3;
+        angles.z *= collision.transform.localScale.x;
+        transform.localEulerAngles = angles;
         transform.localScale = collision.transform.localScale;
 
         CharacterEntity character = collision.gameObject.GetComponent<CharacterEntity>();

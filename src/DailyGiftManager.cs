@@ -98,8 +98,8 @@ public class DailyGiftManager : MonoBehaviour
     public TimeSpan CalculateResetTime()
     {
         // Time left until the next UTC midnight, e.g. at 18:30 UTC this is 5:30:00.
-        DateTime d4 = currentTime.AddDays(1).Date;
-        TimeSpan ts = d4.Subtract(currentTime);
+        DateTime nextMidnight = currentTime.AddDays(1).Date;
+        TimeSpan ts = nextMidnight.Subtract(currentTime);
 
         Debug.Log("RESET TIME: " + ts);
         return ts;

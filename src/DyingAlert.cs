@@ -65,11 +65,11 @@ public class DyingAlert : MonoBehaviour
         SetDuration(duration);
     }
 
-    public void PauseTween(bool yes)
+    public void PauseTween(bool pause)
     {
         if (isActive)
         {
-            tween.enabled = !yes;
+            tween.enabled = !pause;
         }
     }
     

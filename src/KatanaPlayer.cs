@@ -11,16 +11,16 @@ public class KatanaPlayer : Hostage
     {
         // The inherited weapon is hidden so only the katana shows in the hand.
         base.orgWeapon.gameObject.SetActive(false);
-        GameObject original = UnityEngine.Object.Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/KATANA")) as GameObject;
+        GameObject katana = UnityEngine.Object.Instantiate(MyPrefabManager.GetObjectPrefabPath("Weapon/KATANA")) as GameObject;
 
-        this.CurrentWeapon = original.GetComponent<WeaponBase>();
-        original.transform.parent = this.handTransform;
-        original.transform.localPosition = Vector3.zero;
+        this.CurrentWeapon = katana.GetComponent<WeaponBase>();
+        katana.transform.parent = this.handTransform;
+        katana.transform.localPosition = Vector3.zero;
         // The katana is set up with the SNIPER weapon type; its attack still only fires within one
         // unit of the target, as gated in Attack.
         this.CurrentWeapon.Init(this, WeaponType.SNIPER);
-        original.transform.parent = this.handTransform;
-        original.transform.localPosition = Vector3.zero;
+        katana.transform.parent = this.handTransform;
+        katana.transform.localPosition = Vector3.zero;
         this.CurrentWeapon.ChangeWeapon();
     }
 
@@ -41,8 +41,8 @@ public class KatanaPlayer : Hostage
     {
         // Screen x of the ally; at or beyond either edge it drops its target and runs right toward
         // a point 5 to 20 units ahead of the player.
-        float num = GameManager.Instance.gameCamera.WorldToScreenPoint(base.transform.position).x;
-        if (num <= 0f || num >= Screen.width)
+        float screenX = GameManager.Instance.gameCamera.WorldToScreenPoint(base.transform.position).x;
+        if (screenX <= 0f || screenX >= Screen.width)
         {
             this.targetEnemy = null;
             this.CurrentActionType = ActionType.RUN_FORWARD;

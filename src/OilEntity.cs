@@ -14,7 +14,7 @@ public class OilEntity : CharacterEntity
     tk2dClippedSprite HpBarContent;
     Collider[] hitColliders;
     public float radiusFire = 10f;
-    ArrayList character;
+    ArrayList stoppedCharacters;
     CharacterEntity characterEntity;
     tk2dSprite CurrentSprite;
     public Transform posTrigger;
@@ -55,7 +55,7 @@ public class OilEntity : CharacterEntity
         rigidbody.drag = 20;
         HpBarContent.transform.parent.gameObject.SetActive(false);
         this.rigidbody.isKinematic = false;
-        character = new ArrayList();
+        stoppedCharacters = new ArrayList();
         mExplode = MyPrefabManager.GetCommonPrefabPath("ExplosionBig") as GameObject;
         rigidbody.centerOfMass = centerOfMass.localPosition;
         // Registered as an obstruction on every enable; RemoveFence takes it out again when the
@@ -200,7 +200,7 @@ public class OilEntity : CharacterEntity
             // Players touching the barrel are stopped and remembered so RemoveFence can release
             // them; the same player may be added more than once.
             characterEntity = collision.gameObject.GetComponent<CharacterEntity>();
-            character.Add(characterEntity);
+            stoppedCharacters.Add(characterEntity);
             characterEntity.ForceStop = true;
             return;
         }
@@ -217,11 +217,11 @@ public class OilEntity : CharacterEntity
     /// </summary>
     void RemoveFence()
     {
-        for (int i = 0; i < character.Count; i++)
+        for (int i = 0; i < stoppedCharacters.Count; i++)
         {
-            if ((CharacterEntity)character[i] != null)
+            if ((CharacterEntity)stoppedCharacters[i] != null)
             {
-                ((CharacterEntity)character[i]).ForceStop = false;
+                ((CharacterEntity)stoppedCharacters[i]).ForceStop = false;
             }
         }
 

@@ -193,9 +193,9 @@ public class PlayerEntity_Scripts : CharacterEntity
 		// lifts the player 0.5, so touching two pieces lifts 1.0 in one frame.
 		hitInfo = Physics.RaycastAll(new Vector3(transform.position.x, transform.position.y + 8.5f, transform.position.z), new Vector3(0, -10, 0), 9);
 
-		foreach (RaycastHit info in hitInfo)
+		foreach (RaycastHit hit in hitInfo)
 		{
-			if (info.collider.name.Equals("MeshPiece"))
+			if (hit.collider.name.Equals("MeshPiece"))
 			{
 				transform.position += new Vector3(0, 0.5f, 0);
 			}
@@ -427,11 +427,11 @@ public class PlayerEntity_Scripts : CharacterEntity
 
 		if (MyTransform.position.x > targetPosition.x)
 		{
-			TranformPlayerScale(false);
+			TurnPlayer(false);
 		}
 		else
 		{
-			TranformPlayerScale(true);
+			TurnPlayer(true);
 		}
 		// A weapon cannot fire while vibrating, reloading, or empty, unless ammo is unlimited; the
 		// reload warning appears only when it is simply empty and the player is not in a rush.
@@ -494,7 +494,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 		if (mShieldElectric.gameObject.activeSelf && mShieldElectric.isProtected)
 		{
 			mShieldElectric.SetElectricPower(mShieldElectric.getElectricPower() - damage);
-			GetShootAtContact2(contactPoint);
+			ShowShieldHitEffect(contactPoint);
 		}
 		else
 		{
@@ -545,7 +545,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 		if (mShieldElectric.gameObject.activeSelf && mShieldElectric.isProtected)
 		{
 			mShieldElectric.SetElectricPower(mShieldElectric.getElectricPower() - damage);
-			GetShootAtContact2(transform.position);
+			ShowShieldHitEffect(transform.position);
 		}
 		else
 		{
@@ -575,7 +575,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 		}
 	}
 
-	public void GetShootAtContact2(Vector3 contactPoint)
+	public void ShowShieldHitEffect(Vector3 contactPoint)
 	{
 		burnEffect = PoolManager.Pools["Effect"].Spawn("Energy", mShieldElectric.transform).gameObject;
 		burnEffect.transform.position = contactPoint;
@@ -755,7 +755,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 						if (isFly)
 						{
 							CurrentActionType = ActionType.RUSH;
-							TranformPlayerScale(true);
+							TurnPlayer(true);
 						}
 						else
 						{
@@ -768,7 +768,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 					}
 					if (CurrentActionType == ActionType.RUN_FORWARD && isRush && isFly)
 					{
-						TranformPlayerScale(true);
+						TurnPlayer(true);
 						CurrentActionType = ActionType.RUN_BACK;
 					}
 				}
@@ -792,7 +792,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 							if (isFly)
 							{
 								CurrentActionType = ActionType.RUSH;
-								TranformPlayerScale(false);
+								TurnPlayer(false);
 							}
 							else
 							{
@@ -805,7 +805,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 						}
 						if (CurrentActionType == ActionType.RUN_FORWARD && isRush && isFly)
 						{
-							TranformPlayerScale(false);
+							TurnPlayer(false);
 							CurrentActionType = ActionType.RUN_BACK;
 						}
 					}
@@ -837,7 +837,7 @@ public class PlayerEntity_Scripts : CharacterEntity
 		}
 	}
 
-	private void TranformPlayerScale(bool isRight)
+	private void TurnPlayer(bool isRight)
 	{
 		if (isRight)
 		{

@@ -21,14 +21,14 @@ public class WeaponUpgradeManager : BaseWindow
     private int mPlayerMoney;
     private int mWeaponMoney;
     private WeaponType mWeaponType;
-    private WeaponInfo mWeaponBase;
+    private WeaponInfo mWeaponInfo;
     private WeaponInfo WeaponCurrent;
     private WeaponInfo WeaponUpgrade;
     private string strNameWeapon = string.Empty;
 
     public void InitData(WeaponInfo weaponInfo)
     {
-        mWeaponBase = weaponInfo;
+        mWeaponInfo = weaponInfo;
         
         // Children are found by name. "WeaponCurrent" must exist, because WeaponCurrent is used
         // unchecked below.
@@ -76,7 +76,7 @@ public class WeaponUpgradeManager : BaseWindow
     {
         // This name only labels analytics events. Unknown types are logged as PISTOL.
         strNameWeapon = string.Empty;
-        switch (mWeaponBase.WeaponType)
+        switch (mWeaponInfo.WeaponType)
         {
             case WeaponType.PISTOL:
             strNameWeapon = "PISTOL";
@@ -203,10 +203,10 @@ public class WeaponUpgradeManager : BaseWindow
                 SaveManager.MyProfile.Money = mPlayerMoney - mWeaponMoney;
 
                 AudioManager.Instance.PlayEffectSound(SoundEffectType.UPGRADE);
-                mWeaponBase.InitData(mWeaponBase.WeaponType,SaveManager.MyProfile.GetLevel(mWeaponType), mWeaponBase.NumberSort);
+                mWeaponInfo.InitData(mWeaponInfo.WeaponType,SaveManager.MyProfile.GetLevel(mWeaponType), mWeaponInfo.NumberSort);
                 // Reinitialising re-reads level, price and money, so the next press uses the new
                 // values.
-                InitData(mWeaponBase);
+                InitData(mWeaponInfo);
             }
             else
             {
@@ -240,7 +240,7 @@ public class WeaponUpgradeManager : BaseWindow
             listUnlock[(int)mWeaponType] = 1;
 
             SaveManager.MyProfile.ListUnlockWeapon = listUnlock;
-            mWeaponBase.InitData(mWeaponBase.WeaponType, SaveManager.MyProfile.GetLevel(mWeaponType), mWeaponBase.NumberSort);
+            mWeaponInfo.InitData(mWeaponInfo.WeaponType, SaveManager.MyProfile.GetLevel(mWeaponType), mWeaponInfo.NumberSort);
             // Unlocking closes the window, but upgrading keeps it open for further levels.
             HideWindow();
         }
